@@ -37,6 +37,24 @@ namespace Vector.CANoe.SymbolMonitor
             UpdateDataFromValueObject();
         }
 
+        /// <summary>
+        /// Builds the symbol of a selection item: its configured object from the application and
+        /// that object's value object; without a configured object it stays empty.
+        /// </summary>
+        public SymbolID(IApplication application, SymbolSelectionItem symbolicData)
+            : this()
+        {
+            mConfigObject = application.GetConfiguredValueObject(symbolicData);
+
+            if (mConfigObject != null)
+            {
+                mValueObject = mConfigObject.ValueObject;
+                mConfigObject.ValueObjectChanged += new EventHandler<Vector.CANalyzer.IConfiguredValueObject.ValueObjectChangedEventArgs>(mConfigObject_ValueObjectChanged);
+            }
+
+            UpdateDataFromValueObject();
+        }
+
         public ValueObjectType Type
         {
             get
