@@ -44,7 +44,7 @@ namespace Vector.CANoe.SymbolMonitor
         private bool mIsDragOver;
 
         private Timer mEditTimer;
-        private SymbolMonitor.MathOp mMathOp;
+        private MathOp mMathOp;
         private Size mStartSize;
         #endregion
 
@@ -1118,7 +1118,7 @@ namespace Vector.CANoe.SymbolMonitor
 
             switch (this.mMathOp)
             {
-                case SymbolMonitor.MathOp.moMult:
+                case MathOp.moMult:
                     double m;
                     // Parsing uses the current culture, so the decimal separator follows the
                     // user's regional settings.
@@ -1133,7 +1133,7 @@ namespace Vector.CANoe.SymbolMonitor
                         mInvalidFactorProvider.SetIconAlignment(this.mMultButton, ErrorIconAlignment.MiddleRight);
                     }
                     break;
-                case SymbolMonitor.MathOp.moDiv:
+                case MathOp.moDiv:
                     double d;
                     // A zero or unparsable divisor is rejected with a marker. Division is done as
                     // multiplication by the reciprocal, for example a factor of 4 multiplies by
@@ -1150,7 +1150,7 @@ namespace Vector.CANoe.SymbolMonitor
                         mInvalidFactorProvider.SetIconAlignment(this.mDivButton, ErrorIconAlignment.MiddleLeft);
                     }
                     break;
-                case SymbolMonitor.MathOp.moInc:
+                case MathOp.moInc:
                     double i;
                     if (Double.TryParse(strOffset, out i))
                     {
@@ -1163,7 +1163,7 @@ namespace Vector.CANoe.SymbolMonitor
                         mInvalidOffsetProvider.SetIconAlignment(this.mAddButton, ErrorIconAlignment.MiddleRight);
                     }
                     break;
-                case SymbolMonitor.MathOp.moDec:
+                case MathOp.moDec:
                     double o;
                     if (Double.TryParse(strOffset, out o))
                     {

@@ -92,7 +92,7 @@ namespace Vector.CANoe.SymbolMonitor
 
             switch (valueType)
             {
-                case SymbolValueType.vtInteger:
+                case SymbolValueType.vtLong:
                     // Integer signals move by one raw step, so Factor is the physical size of a
                     // step. Abs keeps the step positive when the factor is negative, because
                     // SmallChange ignores values of zero or less.
