@@ -339,19 +339,15 @@ namespace Vector.CANoe.SymbolMonitor.Tests
             using (TestHost host = new TestHost())
             {
                 host.Show(Engine);
-                TextBox edit = host.Box("mEditMonitorTextBox");
-                edit.Focus();
-                List<string> visited = new List<string>();
-                for (int i = 0; i < 20 && (visited.Count == 0 || !edit.Focused); i++)
-                {
-                    Message tab = Message.Create(edit.Handle, 0x100, (IntPtr)Keys.Tab, IntPtr.Zero);
-                    object[] args = { tab };
-                    typeof(SymbolMonitor).GetMethod("ProcessKeyPreview", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(host.Monitor, args);
-                    visited.Add(host.Monitor.ActiveControl.Name);
-                }
-                Assert.True(edit.Focused, "Tab did not wrap around to the edit box: " + string.Join(", ", visited));
-                Assert.Equal(new[] { "mMonitorTrackBar", "mFactorBox", "mMultButton", "mDivButton", "mDefaultButton", "mOffsetBox" }, visited.Take(6));
-                Assert.Contains("mCloseButton", visited);
+                Point edit = host.Box("mEditMonitorTextBox").PointToScreen(new Point(5, 5));
+                TestHost.XDoTool(string.Format("mousemove {0} {1} click 1 sleep 0.2 key Tab sleep 0.2 key Tab", edit.X, edit.Y));
+                Assert.Equal("mFactorBox", host.Monitor.ActiveControl.Name);
+
+                TestHost.XDoTool("key shift+Tab sleep 0.2 key shift+Tab sleep 0.2 key shift+Tab");
+                Assert.Equal("mCloseButton", host.Monitor.ActiveControl.Name);
+
+                TestHost.XDoTool("key Tab");
+                Assert.Equal("mEditMonitorTextBox", host.Monitor.ActiveControl.Name);
             }
         }
 

@@ -92,9 +92,16 @@ namespace Vector.CANoe.SymbolMonitor.Tests
         /// </summary>
         public static void Drag(System.Drawing.Point from, System.Drawing.Point to)
         {
-            using (System.Diagnostics.Process xdotool = System.Diagnostics.Process.Start("xdotool",
-                string.Format("mousemove {0} {1} sleep 0.3 mousedown 1 sleep 0.3 mousemove {2} {3} sleep 0.3 mousemove {4} {5} sleep 0.3 mouseup 1",
-                    from.X, from.Y, to.X, to.Y, to.X + 4, to.Y + 4)))
+            XDoTool(string.Format("mousemove {0} {1} sleep 0.3 mousedown 1 sleep 0.3 mousemove {2} {3} sleep 0.3 mousemove {4} {5} sleep 0.3 mouseup 1",
+                from.X, from.Y, to.X, to.Y, to.X + 4, to.Y + 4));
+        }
+
+        /// <summary>
+        /// Runs xdotool on the display, with real mouse and key events, while events are pumped.
+        /// </summary>
+        public static void XDoTool(string arguments)
+        {
+            using (System.Diagnostics.Process xdotool = System.Diagnostics.Process.Start("xdotool", arguments))
             {
                 while (!xdotool.HasExited)
                 {
