@@ -31,14 +31,15 @@ namespace SymbolMonitorExample
             mMonitor = SymbolMonitorManager.GetSymbolMonitor(mApplication);
             Text = mMonitor.Caption;
 
-            // The host's symbol window: pick to show, drag to drop, F2 to rename.
+            // The host's symbol window: click to show, drag to drop, F2 to rename.
             mSymbolList = new ListView { Dock = DockStyle.Left, Width = ListWidth, View = View.List, LabelEdit = true, HideSelection = false, MultiSelect = false };
             foreach (SymbolDefinition definition in database.Symbols)
             {
                 mSymbolList.Items.Add(definition.Name);
             }
-            mSymbolList.SelectedIndexChanged += (s, e) => { if (mSymbolList.SelectedItems.Count > 0) ShowSymbol(mSymbolList.SelectedItems[0].Text); };
+            mSymbolList.MouseClick += (s, e) => { ListViewItem item = mSymbolList.GetItemAt(e.X, e.Y); if (item != null) ShowSymbol(item.Text); };
             mSymbolList.ItemDrag += (s, e) => DragAndDrop.DragSymbolicData(new SymbolSelectionItem(((ListViewItem)e.Item).Text), mSymbolList);
+            mSymbolList.KeyDown += (s, e) => { if (e.KeyCode == Keys.F2 && mSymbolList.SelectedItems.Count > 0) mSymbolList.SelectedItems[0].BeginEdit(); };
             mSymbolList.AfterLabelEdit += (s, e) => { if (e.Label != null) mApplication.RenameSymbol(mSymbolList.Items[e.Item].Text, e.Label); };
 
             Button reload = new Button { Text = "Reload database", Dock = DockStyle.Bottom };
