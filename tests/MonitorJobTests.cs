@@ -140,11 +140,9 @@ namespace Vector.CANoe.SymbolMonitor.Tests
             using (TestHost host = new TestHost())
             {
                 host.Show(Engine);
-                TextBox edit = host.Box("mEditMonitorTextBox");
-                edit.Text = "";
-                TestHost.Type(edit, "1234");
-                TestHost.Enter(edit);
+                host.Send("1234");
                 Assert.Equal("1234", host.Box("mDisplayMonitorTextBox").Text);
+                TextBox edit = host.Box("mEditMonitorTextBox");
 
                 host.Show(Brake);
                 edit.Text = "";
@@ -153,9 +151,7 @@ namespace Vector.CANoe.SymbolMonitor.Tests
                 Assert.Equal("25.500000", host.Box("mDisplayMonitorTextBox").Text);
 
                 host.Show(Driver);
-                edit.Text = "";
-                TestHost.Type(edit, "Bob");
-                TestHost.Enter(edit);
+                host.Send("Bob");
                 Assert.Equal("Bob", host.Box("mDisplayMonitorTextBox").Text);
             }
         }
@@ -169,10 +165,7 @@ namespace Vector.CANoe.SymbolMonitor.Tests
                 Assert.False(host.Get<Button>("mCommitButton").Enabled);
                 host.Get<CheckBox>("mExplicitCommit").Checked = true;
                 Assert.True(host.Monitor.ExplicitCommit);
-                TextBox edit = host.Box("mEditMonitorTextBox");
-                edit.Text = "";
-                TestHost.Type(edit, "1000");
-                TestHost.Enter(edit);
+                host.Send("1000");
                 Assert.Equal("800", host.Box("mDisplayMonitorTextBox").Text);
 
                 host.Get<Button>("mCommitButton").PerformClick();
@@ -206,10 +199,7 @@ namespace Vector.CANoe.SymbolMonitor.Tests
                 Assert.Equal("3000", host.Box("mDisplayMonitorTextBox").Text);
                 Assert.Equal("3000", host.Box("mEditMonitorTextBox").Text);
 
-                TextBox edit = host.Box("mEditMonitorTextBox");
-                edit.Text = "";
-                TestHost.Type(edit, "500");
-                TestHost.Enter(edit);
+                host.Send("500");
                 Assert.Equal(500, bar.ConvertValueFromTrackBarInt());
             }
         }
@@ -266,10 +256,7 @@ namespace Vector.CANoe.SymbolMonitor.Tests
             using (TestHost host = new TestHost())
             {
                 host.Show(Engine);
-                TextBox edit = host.Box("mEditMonitorTextBox");
-                edit.Text = "";
-                TestHost.Type(edit, "1234");
-                TestHost.Enter(edit);
+                host.Send("1234");
                 TestHost.Press(host.Get<Button>("mDefaultButton"));
                 Assert.Equal("800", host.Box("mDisplayMonitorTextBox").Text);
 

@@ -19,14 +19,6 @@ namespace Vector.CANoe.SymbolMonitor.Tests
             return MonitorJobTests.Field<ToolTip>(host.Monitor, "mSymbolToolTip").GetToolTip(host.Get<Label>("mSymbolLabel"));
         }
 
-        private static void Send(TestHost host, string text)
-        {
-            TextBox edit = host.Box("mEditMonitorTextBox");
-            edit.Text = "";
-            TestHost.Type(edit, text);
-            TestHost.Enter(edit);
-        }
-
         [Fact]
         public void SymbolsThatCannotBeEditedGetTheirWarningAndDisabledParts()
         {
@@ -126,7 +118,7 @@ namespace Vector.CANoe.SymbolMonitor.Tests
                 TextBox edit = host.Box("mEditMonitorTextBox");
                 Assert.Equal("0.000000E+000", edit.Text);
 
-                Send(host, "1E0");
+                host.Send("1E0");
                 Assert.Equal("1E0", edit.Text);
                 Assert.Equal("1.000000", host.Box("mDisplayMonitorTextBox").Text);
             }
@@ -138,12 +130,12 @@ namespace Vector.CANoe.SymbolMonitor.Tests
             using (TestHost host = new TestHost())
             {
                 host.Show(MonitorJobTests.Engine);
-                Send(host, "1-2");
+                host.Send("1-2");
                 Assert.Equal("800", host.Box("mEditMonitorTextBox").Text);
                 Assert.Equal("800", host.Box("mDisplayMonitorTextBox").Text);
 
                 host.Show(MonitorJobTests.Brake);
-                Send(host, "1.2.3");
+                host.Send("1.2.3");
                 Assert.Equal("20.500000", host.Box("mEditMonitorTextBox").Text);
             }
         }
@@ -168,7 +160,7 @@ namespace Vector.CANoe.SymbolMonitor.Tests
             using (TestHost host = new TestHost())
             {
                 host.Show("Chassis::Odometer::TotalDistance");
-                Send(host, "18446744073709551615");
+                host.Send("18446744073709551615");
                 Assert.Equal("18446744073709551615", host.Box("mDisplayMonitorTextBox").Text);
             }
         }

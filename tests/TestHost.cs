@@ -45,6 +45,17 @@ namespace Vector.CANoe.SymbolMonitor.Tests
             Pump();
         }
 
+        /// <summary>
+        /// Types a new value into the edit box and sends it with Enter.
+        /// </summary>
+        public void Send(string text)
+        {
+            TextBox edit = Box("mEditMonitorTextBox");
+            edit.Text = "";
+            Type(edit, text);
+            Enter(edit);
+        }
+
         public T Get<T>(string name) where T : Control
         {
             return (T)Monitor.Controls.Find(name, true)[0];
