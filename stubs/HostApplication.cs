@@ -31,7 +31,6 @@ namespace Vector.CANalyzer
 
         enum DBChangeResult
         {
-            eDBC_Unchanged,
             eDBC_NameChanged
         }
 
