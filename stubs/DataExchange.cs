@@ -1,5 +1,5 @@
-// Stand-in for the host application's data exchange (Vector.CANalyzer.DataExchange), which can't
-// be had here: symbols travel between windows by WinForms drag and drop in a format of its own.
+// Stand-in for the host application's data exchange, which can't be had here: symbols travel
+// between windows by WinForms drag and drop in a format of its own.
 using System;
 using System.Windows.Forms;
 

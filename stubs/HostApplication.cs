@@ -1,5 +1,5 @@
-// Stand-in for the host measurement application (Vector.CANalyzer), which can't be had here: it
-// serves the symbols of a database file as configured value objects, and shows help topics.
+// Stand-in for the host measurement application, which can't be had here: it serves the symbols
+// of a database file as configured value objects, and shows help topics.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,5 @@
-// Stand-in for the host application's panel API (Vector.CANalyzer.Panels.Common), which can't be
-// had here: only the types and members that the symbol monitor calls, doing the real work.
+// Stand-in for the host application's panel API, which can't be had here: only the types and
+// members that the symbol monitor calls, doing the real work.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
