@@ -315,11 +315,12 @@ namespace Vector.CANoe.SymbolMonitor
             if (doDisconnect)
             {
                 DisconnectPanelControl();
+
+                // The static information must be extracted first, because every
+                // UpdateSymbolInformation call below reads the object it produces.
+                ExtractStaticSymbolInformation();
             }
 
-            // The static information must be extracted first, because every
-            // UpdateSymbolInformation call below reads the object it produces.
-            ExtractStaticSymbolInformation();
             StaticSymbolInformation staticSymbolInformation = this.SelectedSymbol.StaticSymbolInformation;
 
             // Layout is suspended on both panels and on the control so that the four value
@@ -336,7 +337,10 @@ namespace Vector.CANoe.SymbolMonitor
 
             // The controls are reconnected while layout is still suspended, so they pick up the
             // new symbol information before the first layout.
-            ReconnectPanelControl();
+            if (doDisconnect)
+            {
+                ReconnectPanelControl();
+            }
 
             mCurrenValuePanel.ResumeLayout();
             mEditPanel.ResumeLayout();

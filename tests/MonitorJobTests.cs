@@ -168,6 +168,9 @@ namespace Vector.CANoe.SymbolMonitor.Tests
                 host.Send("1000");
                 Assert.Equal("800", host.Box("mDisplayMonitorTextBox").Text);
 
+                // Resizing the window keeps the edit that waits for the commit.
+                host.Window.Width += 40;
+                TestHost.Pump();
                 host.Get<Button>("mCommitButton").PerformClick();
                 Assert.Equal("1000", host.Box("mDisplayMonitorTextBox").Text);
 
