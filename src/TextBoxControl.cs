@@ -228,11 +228,18 @@ namespace Vector.CANoe.SymbolMonitor
 			{
                 NotifyOnValueChange = false;
 
-				GetChangedValue(e.Value);
+				try
+				{
+					GetChangedValue(e.Value);
 
-				// Sends to the bus only when explicit commit is off; otherwise it just refreshes
-				// the display.
-				UpdateValue(!ExplicitCommitEnabled);
+					// Sends to the bus only when explicit commit is off; otherwise it just
+					// refreshes the display.
+					UpdateValue(!ExplicitCommitEnabled);
+				}
+				catch (OverflowException)
+				{
+					// A value the symbol's type cannot hold is not taken.
+				}
 
                 NotifyOnValueChange = true;
 			}

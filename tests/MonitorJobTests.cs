@@ -204,6 +204,13 @@ namespace Vector.CANoe.SymbolMonitor.Tests
 
                 host.Send("500");
                 Assert.Equal(500, bar.ConvertValueFromTrackBarInt());
+
+                // The end of the 64-bit unsigned range lies beyond what the symbol holds: the
+                // edit box leaves it and still moves the slider afterwards.
+                host.Show("Chassis::Odometer::TotalDistance");
+                bar.Value = bar.Maximum;
+                host.Send("4611686018427387904");
+                Assert.Equal(bar.Maximum / 4, bar.Value);
             }
         }
 
