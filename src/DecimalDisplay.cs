@@ -10,8 +10,9 @@ namespace Vector.CANoe.SymbolMonitor
     internal class DecimalDisplay : NumericDisplay
     {
         /// <summary>
-        /// Only 2, 10 and 16 change behaviour here; 2 and 16 alter which keys are accepted, and 16
-        /// also forces upper-case entry. Any other value acts like 10.
+        /// Only 2, 10 and 16 change behaviour here; 2 and 16 alter which keys are accepted and the
+        /// base the value is shown and parsed in, and 16 also forces upper-case entry. Any other
+        /// value acts like 10.
         /// </summary>
         private int mNumberBase = 10;
 
@@ -48,8 +49,7 @@ namespace Vector.CANoe.SymbolMonitor
                 SymbolDataTypes.SIGNED == mRuntimeSymbol.RawValue.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)mRuntimeSymbol.RawValue.SymbolDataType);
             if (ret)
             {
-                // This only changes how typed letters appear, so A to F are stored in upper case.
-                // The text is still parsed as decimal.
+                // Typed letters A to F are stored in upper case.
                 if (16 == mNumberBase)
                 {
                     mTextBox.CharacterCasing = CharacterCasing.Upper;
@@ -80,6 +80,14 @@ namespace Vector.CANoe.SymbolMonitor
         }
 
         /// <summary>
+        /// True for a binary or hexadecimal display.
+        /// </summary>
+        private bool IsBinaryOrHex
+        {
+            get { return 2 == mNumberBase || 16 == mNumberBase; }
+        }
+
+        /// <summary>
         /// Parses the num value.
         /// </summary>
         /// <param name="value">The value of the symbol, either physical or raw.</param>
@@ -94,7 +102,8 @@ namespace Vector.CANoe.SymbolMonitor
                 double dValue = 0;
 
                 // Float text is parsed with the current culture. All other types are parsed as
-                // whole numbers, so a fraction such as 1.5 throws and the old value is restored.
+                // whole numbers in the display's base, so a fraction such as 1.5 throws and the
+                // old value is restored.
                 if (value.SymbolDataType == SymbolDataTypes.FLOAT)
                 {
                     dValue = Convert.ToDouble(mTextBox.Text);
@@ -105,14 +114,14 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     if (value.IsUnsigned)
                     {
-                        UInt64 unsignedValue = Convert.ToUInt64(mTextBox.Text);
+                        UInt64 unsignedValue = IsBinaryOrHex ? Convert.ToUInt64(mTextBox.Text, mNumberBase) : Convert.ToUInt64(mTextBox.Text);
                         // The unsigned value is carried in the signed Int64 field by reusing its
                         // bits. For example, 18446744073709551615 is stored as -1.
                         symbolValue = BitConverter.ToInt64(BitConverter.GetBytes(unsignedValue), 0);
                     }
                     else
                     {
-                        symbolValue = Convert.ToInt64(mTextBox.Text);
+                        symbolValue = IsBinaryOrHex ? Convert.ToInt64(mTextBox.Text, mNumberBase) : Convert.ToInt64(mTextBox.Text);
                     }
 
                     mTextBoxControl.LongSymbolValue = symbolValue;
@@ -151,7 +160,13 @@ namespace Vector.CANoe.SymbolMonitor
                 // Formatting errors are swallowed, and the box is then cleared to an empty string
                 // instead of keeping stale text.
                 result = CommonFunctions.GetDezString(value);
-                
+
+                // Binary and hexadecimal displays write all 64 bits in their base, as ParseNumValue
+                // reads them back, so an unsigned 18446744073709551615 shows as FFFFFFFFFFFFFFFF.
+                if (IsBinaryOrHex)
+                {
+                    result = Convert.ToString(value.SymbolDataType == SymbolDataTypes.FLOAT ? Convert.ToInt64(value.SymbolCurrentValue.DoubleValue) : value.SymbolCurrentValue.LongValue, mNumberBase).ToUpper();
+                }
             }
             catch
             {
@@ -196,7 +211,11 @@ namespace Vector.CANoe.SymbolMonitor
             {
                 mTextBoxControl.RemoveErrorProvider();
 
-                if (value.SymbolDataType == SymbolDataTypes.FLOAT)
+                if (IsBinaryOrHex)
+                {
+                    result = Convert.ToString(value.SymbolDataType == SymbolDataTypes.FLOAT ? Convert.ToInt64(mTextBoxControl.DoubleSymbolValue) : mTextBoxControl.LongSymbolValue, mNumberBase).ToUpper();
+                }
+                else if (value.SymbolDataType == SymbolDataTypes.FLOAT)
                 {
                     // Convert.ToInt64 rounds to the nearest even value, so 2.5 shows as 2 and 3.5
                     // as 4. It throws for values outside the Int64 range, and the box then ends up
