@@ -34,13 +34,16 @@ namespace Vector.CANoe.SymbolMonitor
 				// Set before the drag starts, because the drop can reach the client while the drag
 				// call is still running.
 				mDragInProgress = true;
-				// Any exception from the drag is swallowed; the flag then stays true and later
-				// drops are ignored until a drag completes.
+				// Any exception from the drag is swallowed; the flag is cleared either way, so
+				// later drops are taken again.
 				DragAndDrop.DragSymbolicData(symbolicData, null);
-				mDragInProgress = false;
 			}
 			catch
 			{
+			}
+			finally
+			{
+				mDragInProgress = false;
 			}
 		}
 	}
