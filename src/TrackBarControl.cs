@@ -302,7 +302,6 @@ namespace Vector.CANoe.SymbolMonitor
 
             if (Enabled)
             {
-                NotifyOnValueChange = false;
                 base.OnRxValue(symbol);
 
                 if (symbol == null)
@@ -317,6 +316,7 @@ namespace Vector.CANoe.SymbolMonitor
                     return;
                 }
 
+                NotifyOnValueChange = false;
                 mIsRxValue = true;
                 try
                 {
