@@ -159,13 +159,15 @@ namespace Vector.CANoe.SymbolMonitor
                 mTextBoxControl.RemoveErrorProvider();
                 // Formatting errors are swallowed, and the box is then cleared to an empty string
                 // instead of keeping stale text.
-                result = CommonFunctions.GetDezString(value);
-
                 // Binary and hexadecimal displays write all 64 bits in their base, as ParseNumValue
                 // reads them back, so an unsigned 18446744073709551615 shows as FFFFFFFFFFFFFFFF.
                 if (IsBinaryOrHex)
                 {
                     result = Convert.ToString(value.SymbolDataType == SymbolDataTypes.FLOAT ? Convert.ToInt64(value.SymbolCurrentValue.DoubleValue) : value.SymbolCurrentValue.LongValue, mNumberBase).ToUpper();
+                }
+                else
+                {
+                    result = CommonFunctions.GetDezString(value);
                 }
             }
             catch
