@@ -136,7 +136,7 @@ namespace Vector.CANoe.SymbolMonitor
                     if (isUnsigned)
                         numericValueSetUnsigned[index] = (ulong)numericValue;
                     else
-                        numericValueSet[index] = (long)numericValue;
+                        numericValueSet[index] = numericValue;
                     textValueSet[index] = valueTable[numericValue];
                    
                     index++;

@@ -41,12 +41,11 @@ namespace Vector.CANoe.SymbolMonitor
             }
 
             // The display is accepted only when the side being shown (physical or raw) is FLOAT,
-            // SIGNED or ENUMERATION. ENUMERATION is compared as an int because the two enum types
-            // differ.
+            // SIGNED or ENUMERATION.
             bool ret = mDisplayPhysValue && (SymbolDataTypes.FLOAT == mRuntimeSymbol.PhysValue.SymbolDataType ||
-                SymbolDataTypes.SIGNED == mRuntimeSymbol.PhysValue.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)mRuntimeSymbol.PhysValue.SymbolDataType) ||
+                SymbolDataTypes.SIGNED == mRuntimeSymbol.PhysValue.SymbolDataType || SymbolDataTypes.ENUMERATION == mRuntimeSymbol.PhysValue.SymbolDataType) ||
                 !mDisplayPhysValue && (SymbolDataTypes.FLOAT == mRuntimeSymbol.RawValue.SymbolDataType ||
-                SymbolDataTypes.SIGNED == mRuntimeSymbol.RawValue.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)mRuntimeSymbol.RawValue.SymbolDataType);
+                SymbolDataTypes.SIGNED == mRuntimeSymbol.RawValue.SymbolDataType || SymbolDataTypes.ENUMERATION == mRuntimeSymbol.RawValue.SymbolDataType);
             if (ret)
             {
                 // Typed letters A to F are stored in upper case.
@@ -108,7 +107,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     dValue = Convert.ToDouble(mTextBox.Text);
 
-                    mTextBoxControl.DoubleSymbolValue = Convert.ToDouble(dValue);
+                    mTextBoxControl.DoubleSymbolValue = dValue;
                 }
                 else
                 {
@@ -224,7 +223,7 @@ namespace Vector.CANoe.SymbolMonitor
                     // empty.
                     result = Convert.ToString(Convert.ToInt64(mTextBoxControl.DoubleSymbolValue));
                 }
-                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                 {
                     if (value.IsUnsigned)
                     {

@@ -47,9 +47,9 @@ namespace Vector.CANoe.SymbolMonitor
             }
 
             bool ret = mDisplayPhysValue && (SymbolDataTypes.FLOAT == mRuntimeSymbol.PhysValue.SymbolDataType ||
-                SymbolDataTypes.SIGNED == mRuntimeSymbol.PhysValue.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)mRuntimeSymbol.PhysValue.SymbolDataType) ||
+                SymbolDataTypes.SIGNED == mRuntimeSymbol.PhysValue.SymbolDataType || SymbolDataTypes.ENUMERATION == mRuntimeSymbol.PhysValue.SymbolDataType) ||
                 !mDisplayPhysValue && (SymbolDataTypes.FLOAT == mRuntimeSymbol.RawValue.SymbolDataType ||
-                SymbolDataTypes.SIGNED == mRuntimeSymbol.RawValue.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)mRuntimeSymbol.RawValue.SymbolDataType);
+                SymbolDataTypes.SIGNED == mRuntimeSymbol.RawValue.SymbolDataType || SymbolDataTypes.ENUMERATION == mRuntimeSymbol.RawValue.SymbolDataType);
             if (ret)
             {
                 mFormat = new NumberFormatInfo();
@@ -117,7 +117,7 @@ namespace Vector.CANoe.SymbolMonitor
 
                     mTextBoxControl.DoubleSymbolValue = dValue;
                 }
-                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                 {
                     if (value.IsUnsigned)
                     {
@@ -178,7 +178,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     mTextBox.Text = value.SymbolCurrentValue.DoubleValue.ToString(mFormatString, mFormat);
                 }
-                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                 {
                     if (value.IsUnsigned)
                     {
@@ -220,7 +220,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     mTextBox.Text = value.SymbolCurrentValue.DoubleValue.ToString(mFormatString, mFormat);
                 }
-                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                 {
                     if (value.IsUnsigned)
                     {
@@ -251,7 +251,7 @@ namespace Vector.CANoe.SymbolMonitor
                     // value received on the symbol.
                     mTextBox.Text = mTextBoxControl.DoubleSymbolValue.ToString(mFormatString, mFormat);
                 }
-                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                 {
                     if (value.IsUnsigned)
                     {
@@ -278,7 +278,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     mTextBox.Text = mTextBoxControl.DoubleSymbolValue.ToString(mFormatString, mFormat);
                 }
-                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                else if (SymbolDataTypes.SIGNED == value.SymbolDataType || SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                 {
                     if (value.IsUnsigned)
                     {

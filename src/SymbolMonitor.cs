@@ -602,7 +602,7 @@ namespace Vector.CANoe.SymbolMonitor
 
                 // prevent from dragging from CANoe's panel first button control
                 if (DataExchangeServer.DragInProgress ||
-                   (TransferFormat.UNKNOWN == DragAndDrop.ExtractTransferFormat((IDataObject)(DataObject)e.Data)))
+                   (TransferFormat.UNKNOWN == DragAndDrop.ExtractTransferFormat((DataObject)e.Data)))
                 {
                     e.Effect = DragDropEffects.None;
                 }
@@ -622,7 +622,7 @@ namespace Vector.CANoe.SymbolMonitor
             {
                 // The data object is cast explicitly, which throws if the payload is not a
                 // DataObject.
-                IDataObject dataObject = (IDataObject)(DataObject)e.Data;
+                IDataObject dataObject = (DataObject)e.Data;
 
                 try
                 {
@@ -1479,7 +1479,7 @@ namespace Vector.CANoe.SymbolMonitor
             // The wParam of WM_CHANGEUISTATE carries the flags in the high word and the action in
             // the low word. Here that is (0x1 << 16) | 2 = 0x10002, which asks to clear the "hide
             // focus" state so the focus rectangle is drawn.
-            int i = ((int)(UISF_HIDEFOCUS)) << 16 | ((int)(UIS_CLEAR));
+            int i = UISF_HIDEFOCUS << 16 | UIS_CLEAR;
             // This is sent to the given control's handle, so the control must already have a
             // handle when this runs. It is called from OnLoad and after each Tab move.
             Win32PND3.SendMessage(c.Handle, WM_CHANGEUISTATE, i, 0);

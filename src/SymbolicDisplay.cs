@@ -64,8 +64,8 @@ namespace Vector.CANoe.SymbolMonitor
             // This is accepted only when the chosen table is non-null and non-empty, and the same
             // side is SIGNED or ENUMERATION. Float symbols always fall through to other displays.
             bool ret = (valueTable != null) && (valueTable.Count > 0) && ((mHasRawValues && ((SymbolDataTypes.SIGNED == mRuntimeSymbol.RawValue.SymbolDataType) ||
-               (int)SymbolDataTypes.ENUMERATION == (int)mRuntimeSymbol.RawValue.SymbolDataType)) || (!mHasRawValues && ((SymbolDataTypes.SIGNED == mRuntimeSymbol.PhysValue.SymbolDataType) ||
-               (int)SymbolDataTypes.ENUMERATION == (int)mRuntimeSymbol.PhysValue.SymbolDataType)));
+               SymbolDataTypes.ENUMERATION == mRuntimeSymbol.RawValue.SymbolDataType)) || (!mHasRawValues && ((SymbolDataTypes.SIGNED == mRuntimeSymbol.PhysValue.SymbolDataType) ||
+               SymbolDataTypes.ENUMERATION == mRuntimeSymbol.PhysValue.SymbolDataType)));
             if (ret)
             {
                 // The table is cleared before filling so that re-running the check does not keep
@@ -129,7 +129,7 @@ namespace Vector.CANoe.SymbolMonitor
                 if (mHasRawValues)
                 {
                     if (SymbolDataTypes.SIGNED == rawValue.SymbolDataType ||
-                        (int)SymbolDataTypes.ENUMERATION == (int)rawValue.SymbolDataType)
+                        SymbolDataTypes.ENUMERATION == rawValue.SymbolDataType)
                     {
                         // For raw-valued symbols the matched value is written directly into the
                         // raw data that was passed in, not into the control's LongSymbolValue, and
@@ -141,7 +141,7 @@ namespace Vector.CANoe.SymbolMonitor
                 else
                 {
                     if (SymbolDataTypes.SIGNED == value.SymbolDataType ||
-                        (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                        SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                     {
                         mTextBoxControl.LongSymbolValue = symbolValue;
                     }
@@ -162,7 +162,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     mTextBox.Text = ChangeToDecimalSign(mTextBox.Text, mDecSign);
 
-                    if (SymbolDataTypes.SIGNED == value.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)value.SymbolDataType)
+                    if (SymbolDataTypes.SIGNED == value.SymbolDataType || SymbolDataTypes.ENUMERATION == value.SymbolDataType)
                     {
                         if (value.IsUnsigned)
                         {
@@ -214,7 +214,7 @@ namespace Vector.CANoe.SymbolMonitor
         {
             try
             {
-                if (SymbolDataTypes.SIGNED == symbol.RawValue.SymbolDataType || (int)SymbolDataTypes.ENUMERATION == (int)symbol.RawValue.SymbolDataType)
+                if (SymbolDataTypes.SIGNED == symbol.RawValue.SymbolDataType || SymbolDataTypes.ENUMERATION == symbol.RawValue.SymbolDataType)
                 {
                     string ss;
                     // This looks up by the raw value even though the physical value is shown. The
@@ -230,7 +230,7 @@ namespace Vector.CANoe.SymbolMonitor
                             mTextBox.Text = symbol.PhysValue.SymbolCurrentValue.DoubleValue.ToString(mFormatString, mFormat);
                         }
                         else if (symbol.PhysValue.SymbolDataType == SymbolDataTypes.SIGNED ||
-                                               (int)symbol.PhysValue.SymbolDataType == (int)SymbolDataTypes.ENUMERATION)
+                                               symbol.PhysValue.SymbolDataType == SymbolDataTypes.ENUMERATION)
                         {
                             if (symbol.PhysValue.IsUnsigned)
                             {
@@ -256,7 +256,7 @@ namespace Vector.CANoe.SymbolMonitor
             try
             {
                 if (symbol.PhysValue.SymbolDataType == SymbolDataTypes.SIGNED ||
-                    (int)symbol.PhysValue.SymbolDataType == (int)SymbolDataTypes.ENUMERATION)
+                    symbol.PhysValue.SymbolDataType == SymbolDataTypes.ENUMERATION)
                 {
                     string ss;
                     if (symbol.PhysValue.ValueTable.TryGetValue(symbol.PhysValue.SymbolCurrentValue.LongValue, out ss))
@@ -285,7 +285,7 @@ namespace Vector.CANoe.SymbolMonitor
         private void SetRxValueRaw(Symbol symbol)
         {
             if (symbol.RawValue.SymbolDataType == SymbolDataTypes.SIGNED ||
-                (int)symbol.RawValue.SymbolDataType == (int)SymbolDataTypes.ENUMERATION)
+                symbol.RawValue.SymbolDataType == SymbolDataTypes.ENUMERATION)
             {
                 string ss;
                 // This has no try block: a null ValueTable, or an exception from the casts, goes

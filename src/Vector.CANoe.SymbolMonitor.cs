@@ -237,7 +237,7 @@ namespace Vector.CANoe.SymbolMonitor
             }
             set
             {
-                _SymbolConfiguration = (SymbolConfiguration)value;
+                _SymbolConfiguration = value;
                 mSymbolDict["Symbol"] = value;
             }
         }
