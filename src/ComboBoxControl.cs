@@ -128,7 +128,6 @@ namespace Vector.CANoe.SymbolMonitor
                     valueDatas = RuntimeSymbol.PhysValue;
 
                 isUnsigned = valueDatas.IsUnsigned;
-                int byteCount = valueDatas.ByteCount;
                 int index = 0;
                 // first get the value tables...
                 foreach (var numericValue in valueTable.Keys)
@@ -154,8 +153,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     for (int j = 0; j < numericValueSetUnsigned.Length; j++)
                     {
-                        string helper = textValueSet[j];
-                        mInternalComboBox.Items.Add(helper);
+                        mInternalComboBox.Items.Add(textValueSet[j]);
 
                         // Stores unsigned values bit-cast to long; received values arrive as
                         // LongValue in the same form, so they still match.
@@ -166,8 +164,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     for (int j = 0; j < numericValueSet.Length; j++)
                     {
-                        string helper = textValueSet[j];
-                        mInternalComboBox.Items.Add(helper);
+                        mInternalComboBox.Items.Add(textValueSet[j]);
 
                         mNumericValues.Add(numericValueSet[j]);
                     }
@@ -219,7 +216,6 @@ namespace Vector.CANoe.SymbolMonitor
                 else
                     valueDatas = symbol.PhysValue;
 
-                int byteCount = valueDatas.ByteCount;
                 numValue = valueDatas.SymbolCurrentValue.LongValue;
 
                 foreach (long val in mNumericValues)

@@ -150,7 +150,7 @@ namespace Vector.CANoe.SymbolMonitor
                 {
                     // The two tooltip lines are joined by CRLF, and only when the second line has
                     // text.
-                    string returnValue = mConfigObject.GetFirstTooltipLine(); ;
+                    string returnValue = mConfigObject.GetFirstTooltipLine();
                     string secondLine = mConfigObject.GetSecondTooltipLine();
                     if ( !String.IsNullOrEmpty(secondLine) )
                     {

@@ -657,8 +657,7 @@ namespace Vector.CANoe.SymbolMonitor
 				}
 				else if (ValueInterpretation.Decimal == mValueDisplay)
 				{
-					int decimalBase = 10;
-					done = InitializeDecimalDisplay(RuntimeSymbol, decimalBase, readOnly);
+					done = InitializeDecimalDisplay(RuntimeSymbol, 10, readOnly);
 				}
 				else if (ValueInterpretation.Double == mValueDisplay ||
 						 ValueInterpretation.Science == mValueDisplay)
