@@ -433,11 +433,6 @@ namespace Vector.CANoe.SymbolMonitor
             else
             {
                 mDefaultBox.Text = ssi.DefaultValue;
-                if ((this.SelectedSymbol.SymbolDataType == SymbolValueType.vtDouble) ||
-                    (this.SelectedSymbol.SymbolDataType == SymbolValueType.vtFloat))
-                {
-                    mDefaultBox.Text = mDefaultBox.Text;
-                }
 
                 // Repeated sending is enabled only for symbols without a value table. It is never
                 // reset to false in this class.
