@@ -454,22 +454,22 @@ namespace Vector.CANoe.SymbolMonitor
 
 
             // deactivate CV and EW if selected symbol is unknown or not supported or ...
-            bool s = !this.SelectedSymbol.IsSupported || (this.SelectedSymbol.SymbolDataType == SymbolValueType.vtUnknown);
+            bool disabled = !this.SelectedSymbol.IsSupported || (this.SelectedSymbol.SymbolDataType == SymbolValueType.vtUnknown);
             // A supported symbol whose controls could not all be connected is treated like an
             // unsupported one, and it gets the undefined-symbol warning in its tooltip.
-            if (!mControlsConnected && !s)
+            if (!mControlsConnected && !disabled)
             {
-                s = true;
+                disabled = true;
                 // This replaces any warning set earlier during extraction.
                 ssi.Warning = Vector.CANoe.SymbolMonitor.Properties.Resources.UndefinedSymbol + "\r\n";
             }
-            mCurrenValuePanel.Enabled = !s;
-            mDefaultButton.Enabled = !s;
+            mCurrenValuePanel.Enabled = !disabled;
+            mDefaultButton.Enabled = !disabled;
 
             // Read-only symbols keep the current value and default button state, but the whole
             // edit panel is disabled.
-            s = s || this.SelectedSymbol.IsReadOnly;
-            mEditPanel.Enabled = !s;
+            disabled = disabled || this.SelectedSymbol.IsReadOnly;
+            mEditPanel.Enabled = !disabled;
             // A default value of "-" means there is no default to apply, so the default button
             // stays off even for a writable symbol.
             if (this.SelectedSymbol.StaticSymbolInformation.DefaultValue.Equals("-"))
@@ -951,22 +951,22 @@ namespace Vector.CANoe.SymbolMonitor
             // register all symbol controls to the panel
             foreach (IPanelControl panelControl in this.mSymbolMonitorControls)
             {
-                ISymbolControl mSymbolControl = panelControl as ISymbolControl;
+                ISymbolControl symbolControl = panelControl as ISymbolControl;
 
-                if (mSymbolControl != null)
+                if (symbolControl != null)
                 {
                     // Each control gets its own configuration from the symbol.
                     SymbolConfiguration configuration = this.SelectedSymbol.CreateSymbolConfiguration();
 
                     // The configuration is assigned before registration so that the service
                     // registers the control with the new symbol.
-                    mSymbolControl.SymbolChanged("Symbol", configuration, null, false);
+                    symbolControl.SymbolChanged("Symbol", configuration, null, false);
 
-                    this.SetPendingState(mSymbolControl, false);
+                    this.SetPendingState(symbolControl, false);
 
                     if (this.mSymbolService != null)
                     {
-                        this.mSymbolService.RegisterControl(this, mSymbolControl, "Symbol", configuration);
+                        this.mSymbolService.RegisterControl(this, symbolControl, "Symbol", configuration);
                     }
                 }
 
@@ -976,22 +976,22 @@ namespace Vector.CANoe.SymbolMonitor
 
                 // A control without a runtime symbol is disabled, and the whole monitor counts as
                 // not connected. The other controls are still processed.
-                if (mSymbolControl != null)
+                if (symbolControl != null)
                 {
-                    Symbol curSymbol = mSymbolControl.GetRuntimeSymbol(mSymbolControl.GetSymbolConfiguration("Symbol"));
+                    Symbol curSymbol = symbolControl.GetRuntimeSymbol(symbolControl.GetSymbolConfiguration("Symbol"));
                     if (curSymbol != null)
                     {
-                        Control oldControl = mSymbolControl as Control;
-                        oldControl.Enabled = true;
+                        Control control = symbolControl as Control;
+                        control.Enabled = true;
 
                         // The current value is pushed immediately, so the display does not wait
                         // for the next received value.
-                        mSymbolControl.OnRxValue(curSymbol);
+                        symbolControl.OnRxValue(curSymbol);
                     }
                     else
                     {
-                        Control oldControl = mSymbolControl as Control;
-                        oldControl.Enabled = false;
+                        Control control = symbolControl as Control;
+                        control.Enabled = false;
                         mControlsConnected = false;
                     }
                 }
@@ -1314,40 +1314,40 @@ namespace Vector.CANoe.SymbolMonitor
                 return;
             }
 
-            Image nameUnit = null;
+            Image image = null;
 
             // Types without their own icon, such as function types, leave the image empty.
             switch (this.SelectedSymbol.Type)
             {
                 case ValueObjectType.Signal:
                     {
-                        nameUnit = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SignalImage;
+                        image = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SignalImage;
                     }
                     break;
                 case ValueObjectType.EnvironmentVariable:
                     {
-                        nameUnit = global::Vector.CANoe.SymbolMonitor.Properties.Resources.EnvVarImage;
+                        image = global::Vector.CANoe.SymbolMonitor.Properties.Resources.EnvVarImage;
                     }
                     break;
                 case ValueObjectType.SystemVariable:
                     {
-                        nameUnit = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SysVarImage;
+                        image = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SysVarImage;
                     }
                     break;
                 case ValueObjectType.SystemVariableMember:
                     {
-                        nameUnit = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SysVarMemberImage;
+                        image = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SysVarMemberImage;
                     }
                     break;
                 case ValueObjectType.Ethernet:
                     {
-                        nameUnit = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SignalEthernet;
+                        image = global::Vector.CANoe.SymbolMonitor.Properties.Resources.SignalEthernet;
                     }
                     break;
 
             }
 
-            mSymbolImage.Image = nameUnit;
+            mSymbolImage.Image = image;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Vector.CANoe.SymbolMonitor
         /// This maps a name to a value. When several values share one name, the first key
         /// enumerated wins.
         /// </summary>
-        private Dictionary<string, Int64> mValueTableRevert = new Dictionary<string, Int64>();
+        private Dictionary<string, Int64> mValueTableReverse = new Dictionary<string, Int64>();
 
         public SymbolicDisplay()
         {
@@ -70,16 +70,16 @@ namespace Vector.CANoe.SymbolMonitor
             {
                 // The table is cleared before filling so that re-running the check does not keep
                 // names from a previous symbol.
-                mValueTableRevert.Clear();
+                mValueTableReverse.Clear();
 
                 foreach (Int64 valueKey in valueTable.Keys)
                 {
                     string valueString;
                     if (valueTable.TryGetValue(valueKey, out valueString))
                     {
-                        if (!mValueTableRevert.ContainsKey(valueString))
+                        if (!mValueTableReverse.ContainsKey(valueString))
                         {
-                            mValueTableRevert.Add(valueString, valueKey);
+                            mValueTableReverse.Add(valueString, valueKey);
                         }
                     }
                 }
@@ -124,7 +124,7 @@ namespace Vector.CANoe.SymbolMonitor
             bool ret = true;
             // The name match is exact and case-sensitive, and a name is tried before any number.
             // So a name like "1" shadows the number 1.
-            if (mValueTableRevert.TryGetValue(mTextBox.Text, out symbolValue))
+            if (mValueTableReverse.TryGetValue(mTextBox.Text, out symbolValue))
             {
                 if (mHasRawValues)
                 {
