@@ -555,7 +555,7 @@ namespace Vector.CANoe.SymbolMonitor
         /// This returns the localized type name used as the tooltip title. Ethernet symbols share
         /// the signal caption, and unlisted types give an empty title.
         /// </summary>
-        private string WriteSymbolType()
+        private string GetSymbolTypeName()
         {
             if (this.SelectedSymbol == null)
             {
@@ -1279,7 +1279,7 @@ namespace Vector.CANoe.SymbolMonitor
 
             if (this.SelectedSymbol.IsSupported)
             {
-                tooltip = WriteSymbolType();
+                tooltip = GetSymbolTypeName();
                 text = this.SelectedSymbol.LongName;
             }
             else
