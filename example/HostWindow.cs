@@ -32,7 +32,7 @@ namespace SymbolMonitorExample
             Text = mMonitor.Caption;
 
             // The host's symbol window: click to show, drag to drop, F2 to rename.
-            mSymbolList = new ListView { Dock = DockStyle.Left, Width = ListWidth, View = View.List, LabelEdit = true, HideSelection = false, MultiSelect = false };
+            mSymbolList = new ListView { Dock = DockStyle.Fill, View = View.List, LabelEdit = true, HideSelection = false, MultiSelect = false };
             foreach (SymbolDefinition definition in database.Symbols)
             {
                 mSymbolList.Items.Add(definition.Name);
@@ -47,7 +47,6 @@ namespace SymbolMonitorExample
             Panel hostPanel = new Panel { Dock = DockStyle.Left, Width = ListWidth };
             hostPanel.Controls.Add(mSymbolList);
             hostPanel.Controls.Add(reload);
-            mSymbolList.Dock = DockStyle.Fill;
 
             mMonitor.View.Dock = DockStyle.Fill;
             Controls.Add(mMonitor.View);
@@ -64,11 +63,6 @@ namespace SymbolMonitorExample
             {
                 ShowSymbol(symbolName);
             }
-        }
-
-        public ISymbolMonitor Monitor
-        {
-            get { return mMonitor; }
         }
 
         private void ShowSymbol(string name)
